@@ -1,0 +1,4 @@
+public class CallBack
+{
+    public delegate void Action();
+}

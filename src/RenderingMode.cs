@@ -1,0 +1,5 @@
+// The Standard shader's _Mode values.
+public enum RenderingMode
+{
+    Fade = 2
+}

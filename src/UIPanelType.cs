@@ -1,0 +1,7 @@
+public enum UIPanelType
+{
+    DAILY_PANEL,
+    SKIN_PANEL,
+    PASS_PANEL,
+    RELIVE_PANEL
+}
