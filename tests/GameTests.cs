@@ -8,7 +8,7 @@ using Xunit;
 
 public class GameTests
 {
-    static string NewSave() => Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid());
+    static string NewSave() => Path.Combine(AppContext.BaseDirectory, "saves", Guid.NewGuid().ToString());
 
     static string Top => UIManager.Instance.panels.Count > 0 ? UIManager.Instance.panels.Peek().name : "";
 
