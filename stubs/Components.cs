@@ -153,11 +153,12 @@ namespace UnityEngine
 
         internal static void Step()
         {
-            List<SphereCollider> all = Engine.All<SphereCollider>().ToList();
+            List<SphereCollider> all = Engine.All<SphereCollider>();
             HashSet<(SphereCollider, SphereCollider)> now = new HashSet<(SphereCollider, SphereCollider)>();
             for (int i = 0; i < all.Count; i++)
             {
-                for (int j = 0; j < all.Count && HasBody(all[i]); j++)
+                bool body = HasBody(all[i]);
+                for (int j = 0; j < all.Count && body; j++)
                 {
                     SphereCollider a = all[i], b = all[j];
                     if (j == i || (j < i && HasBody(b)) || !Active(a) || !Active(b)

@@ -317,7 +317,7 @@ namespace UnityEngine
             }
         }
 
-        internal static IEnumerable<T> All<T>()
+        internal static List<T> All<T>()
         {
             return objects.Where(o => o.Live).SelectMany(o => o.GetComponents<T>()).ToList();
         }
