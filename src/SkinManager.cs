@@ -35,7 +35,8 @@ public class SkinManager : SharedInstance<SkinManager>
     // A random skin other than the chosen one, null when there is none.
     public SkinItem GetTrySkin()
     {
-        List<SkinItem> others = skins.FindAll(skin => skin != GetChosenSkin());
+        SkinItem chosen = GetChosenSkin();
+        List<SkinItem> others = skins.FindAll(skin => skin != chosen);
         if (others.Count == 0)
         {
             return null;
