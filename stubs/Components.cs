@@ -154,14 +154,14 @@ namespace UnityEngine
         internal static void Step()
         {
             List<SphereCollider> all = Engine.All<SphereCollider>();
+            List<bool> bodies = all.ConvertAll(HasBody);
             HashSet<(SphereCollider, SphereCollider)> now = new HashSet<(SphereCollider, SphereCollider)>();
             for (int i = 0; i < all.Count; i++)
             {
-                bool body = HasBody(all[i]);
-                for (int j = 0; j < all.Count && body; j++)
+                for (int j = 0; j < all.Count && bodies[i]; j++)
                 {
                     SphereCollider a = all[i], b = all[j];
-                    if (j == i || (j < i && HasBody(b)) || !Active(a) || !Active(b)
+                    if (j == i || (j < i && bodies[j]) || !Active(a) || !Active(b)
                         || (a.transform.position - b.transform.position).magnitude >= a.radius + b.radius)
                     {
                         continue;
