@@ -31,7 +31,7 @@ public class BuildingManager: SharedInstance<BuildingManager>
     {
         // The index must stay within the 13 names below, so RandomNum is assumed to exclude its
         // upper bound here.
-        int n = (int)Utils.RandomNum(0, 13);
+        int n = Utils.RandomNum(0, 13);
         string[] arrs = new string[]{"Triangle",
         "TriangleRing", "Pentagon", "PentagonRing",  "Well",  "Toast", "Heterotypic", "Sector", "Moon", "EllipseRing",
             "Ellipse",  "Rectangle" , "RectangleRing"
@@ -73,7 +73,7 @@ public class BuildingManager: SharedInstance<BuildingManager>
         BuildingCfg cfg = FindCfg(level);
         if (cfg != null)
         {
-            num = (int)Utils.RandomNum(cfg.minLayer, cfg.maxLayer);
+            num = Utils.RandomNum(cfg.minLayer, cfg.maxLayer);
         }
         return num;
     }
