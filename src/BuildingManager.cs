@@ -27,7 +27,7 @@ public class BuildingManager: SharedInstance<BuildingManager>
         }
         return null;
     }
-    public string RandomUint()
+    public string RandomUnit()
     {
         // The index must stay within the 13 names below, so RandomNum is assumed to exclude its
         // upper bound here.
@@ -36,7 +36,7 @@ public class BuildingManager: SharedInstance<BuildingManager>
         "TriangleRing", "Pentagon", "PentagonRing",  "Well",  "Toast", "Heterotypic", "Sector", "Moon", "EllipseRing",
             "Ellipse",  "Rectangle" , "RectangleRing"
         };
-        // Remembered so GetUnitName returns the same shape until the next RandomUint call.
+        // Remembered so GetUnitName returns the same shape until the next RandomUnit call.
         unitName = arrs[n];
         return unitName;
     }

@@ -175,7 +175,7 @@ public class GameControl : MonoBehaviour
 
         //生成障碍物
         SharedInstance<ThemeManager>.Instance.RandomTheme();
-        SharedInstance<BuildingManager>.Instance.RandomUint();
+        SharedInstance<BuildingManager>.Instance.RandomUnit();
         ThemeItem item = SharedInstance<ThemeManager>.Instance.GetTheme();
         // Theme and shape are picked before obstacles are generated for the level.
         SharedInstance<BuildingManager>.Instance.GenerateObstacle(currentLevel);
