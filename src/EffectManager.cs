@@ -36,38 +36,37 @@ public class EffectManager : SharedInstance<EffectManager>
     }
     public void Hit(GameObject obj, Vector3 pos)
     {
-        GameObject moziEffect = GameObject.Instantiate(Resources.Load("particles/prefabs/lingxing")) as GameObject;
-        Mesh _mesh = obj.GetComponent<MeshFilter>().mesh;
-        moziEffect.transform.position = pos;
-        moziEffect.transform.localEulerAngles = obj.transform.localEulerAngles;
+        GameObject effect = GameObject.Instantiate(Resources.Load("particles/prefabs/lingxing")) as GameObject;
+        effect.transform.position = pos;
+        effect.transform.localEulerAngles = obj.transform.localEulerAngles;
         // Particles take the obstacle's colour and mesh so the shards look like the piece that was
         // hit.
-        var set = moziEffect.transform.GetComponentInChildren<ParticleSystem>().main;
+        var set = effect.transform.GetComponentInChildren<ParticleSystem>().main;
         set.startColor = obj.GetComponent<MeshRenderer>().sharedMaterial.color;
-        moziEffect.transform.GetComponentInChildren<ParticleSystemRenderer>().mesh = obj.GetComponent<MeshFilter>().mesh;
+        effect.transform.GetComponentInChildren<ParticleSystemRenderer>().mesh = obj.GetComponent<MeshFilter>().mesh;
     }
     public void CoinParticle(Vector3 angle, Vector3 pos)
     {
-        GameObject moziEffect = GameObject.Instantiate(Resources.Load("particles/prefabs/fx_coin")) as GameObject;
-        moziEffect.transform.position = pos;
-        moziEffect.transform.Translate(Vector3.up * 1f);
-        moziEffect.transform.eulerAngles = angle;
+        GameObject effect = GameObject.Instantiate(Resources.Load("particles/prefabs/fx_coin")) as GameObject;
+        effect.transform.position = pos;
+        effect.transform.Translate(Vector3.up * 1f);
+        effect.transform.eulerAngles = angle;
         RibbonParticle(angle, pos);
     }
 
     public void SkillParticle(GameObject obj,CallBack.Action action)
     {
-        GameObject moziEffect = GameObject.Instantiate(Resources.Load("particles/prefabs/fx_skill")) as GameObject;
-        moziEffect.transform.position = obj.transform.position;
-        moziEffect.transform.parent = obj.transform;
-        moziEffect.transform.Translate(Vector3.up * 0.02f);
+        GameObject effect = GameObject.Instantiate(Resources.Load("particles/prefabs/fx_skill")) as GameObject;
+        effect.transform.position = obj.transform.position;
+        effect.transform.parent = obj.transform;
+        effect.transform.Translate(Vector3.up * 0.02f);
         // The action runs when the skill particle finishes.
-        moziEffect.GetComponent<ParticleAutoDestruction>().OnCompleted(action);
+        effect.GetComponent<ParticleAutoDestruction>().OnCompleted(action);
     }
     public void RibbonParticle(Vector3 angle, Vector3 pos)
     {
-        GameObject moziEffect = GameObject.Instantiate(Resources.Load("particles/prefabs/fx_tongguancaitiao")) as GameObject;
-        moziEffect.transform.position = pos;
-        moziEffect.transform.eulerAngles = angle;
+        GameObject effect = GameObject.Instantiate(Resources.Load("particles/prefabs/fx_tongguancaitiao")) as GameObject;
+        effect.transform.position = pos;
+        effect.transform.eulerAngles = angle;
     }
 }
