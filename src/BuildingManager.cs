@@ -3,13 +3,13 @@ using System.Collections.Generic;
 public class BuildingManager: SharedInstance<BuildingManager>
 {
     BuildingList buildingCfgs;
-    List<BuildingCfg> bCfgs;
+    List<BuildingCfg> roundCfgs;
     string unitName = "Triangle";
 
     public void LoadData()
     {
         buildingCfgs = Utils.LoadCfg<BuildingList>("cfg/BuildingCfg");
-        bCfgs = new List<BuildingCfg>();
+        roundCfgs = new List<BuildingCfg>();
     }
 
     BuildingCfg FindCfg(int level)
@@ -91,7 +91,7 @@ public class BuildingManager: SharedInstance<BuildingManager>
 
     public void GenerateObstacle(int level)
     {
-        bCfgs.Clear();
+        roundCfgs.Clear();
         BuildingCfg cfg = FindCfg(level);
         if (cfg != null)
         {
@@ -114,15 +114,15 @@ public class BuildingManager: SharedInstance<BuildingManager>
                     Utils.Log(levels[i].ToString());
                     // Can add null if a random level is below the first table entry.
                     BuildingCfg _cfg = FindCfg(levels[i]);
-                    bCfgs.Add(_cfg);
+                    roundCfgs.Add(_cfg);
                 }
-                bCfgs.Add(cfg);
+                roundCfgs.Add(cfg);
             }
             else
             {
                 for (int i = 0; i < num; i++)
                 {
-                    bCfgs.Add(cfg);
+                    roundCfgs.Add(cfg);
                 }
             }
 
@@ -130,11 +130,11 @@ public class BuildingManager: SharedInstance<BuildingManager>
     }
     public BuildingCfg GetCurrentObstaceCfg(int round)
     {
-        Utils.Log(bCfgs.Count.ToString());
+        Utils.Log(roundCfgs.Count.ToString());
         // Returns null past the generated rounds, or when GenerateObstacle found no config.
-        if (round < bCfgs.Count)
+        if (round < roundCfgs.Count)
         {
-            return bCfgs[round];
+            return roundCfgs[round];
         }
         return null;
     }
