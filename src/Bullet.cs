@@ -77,8 +77,8 @@ public class Bullet : MonoBehaviour
             float tz = this.transform.position.z + target.z;
             // Control point sits at the midpoint between bullet and cannon, lifted 6 units, so the
             // bullet arcs back.
-            Vector3 vsetUp = new Vector3(tx / 2, ty / 2 + 6, tz / 2);
-            Vector3[] paths = Utils.GetBeizerList(this.transform.position, vsetUp, target, 20);
+            Vector3 controlPoint = new Vector3(tx / 2, ty / 2 + 6, tz / 2);
+            Vector3[] paths = Utils.GetBeizerList(this.transform.position, controlPoint, target, 20);
             // Stops the forward flight tween so it does not fight the arc.
             this.transform.DOKill(false);
 
