@@ -144,19 +144,17 @@ public class GameControl : MonoBehaviour
         {
             return false;
         }
-        bool result = false;
         int num = Utils.RandomNum(1, 100);
         // Roughly half of starts show the skin offer instead of starting, and only when a trial
         // skin exists.
         if (num % 2 == 0 && SharedInstance<SkinManager>.Instance.GetTrySkin() != null)
         {
             UIManager.Instance.PushPanel(UIPanelType.SKIN_PANEL);
-            result = true;
-            return result;
+            return true;
         }
         else
         {
-            return result;
+            return false;
         }
 
     }
@@ -241,8 +239,7 @@ public class GameControl : MonoBehaviour
     }
     public Vector3 GetBornPos()
     {
-        Vector3 pos = GetPlatePos(currentRound);
-        return pos;
+        return GetPlatePos(currentRound);
     }
 
     public Vector3 GetMovePos(int moveCount)
